@@ -18,7 +18,7 @@ public class ArrowScript : MonoBehaviour
     {
 	    if (!played && transform.position.x < 15f)
 	    {
-		    RENTELIO.SoundManager.Instance.PlaySe("arrow");
+		    TSM.SoundManager.Instance.PlaySe("arrow");
 		    // Without this, the sound would replay every frame while x stays below 15.
 		    played = true;
 	    }

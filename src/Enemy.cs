@@ -23,7 +23,7 @@ public class Enemy : MonoBehaviour {
     private void OnTriggerEnter2D(Collider2D other) //当たり判定
     {
         // Any trigger collider entering hurts the player, not only the player's own.
-        player.Damage(damage_amount); //プレイヤーにダメージを与える
+        player.Damage(); //プレイヤーにダメージを与える
     }
 
 }

@@ -385,6 +385,9 @@ public class MenuContoller : MonoBehaviour
         PlayCount++;
 
         PlayerPrefs.SetInt("GamePlayCount", PlayCount);
+
+        // ランのシーンへフェード
+        GameObject.Find("EventSceneObject").GetComponent<SceneChangeImage>().FadeOut("SampleScene", 0.5f);
     }
 
     private void SelectMenu(Menu _select)

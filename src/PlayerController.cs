@@ -82,6 +82,11 @@ public class PlayerController : MonoBehaviour
         }
 
         keyCode = 0;
+        // 操作不可の間はキーを受け付けない
+        if (!PublicManager.PlayerCotrolOK)
+        {
+            return;
+        }
         if (Input.GetKey(KeyCode.RightArrow))
         {
             keyCode = 1;
@@ -226,7 +231,7 @@ public class PlayerController : MonoBehaviour
     {
         if (isGround)
         {
-            if (Input.GetKeyDown(KeyCode.Space))
+            if (Input.GetKeyDown(KeyCode.Space) && PublicManager.PlayerCotrolOK)
             {
                 rb.AddForce(transform.up * jumpForce);
                 // Cleared at once so a second press cannot jump again before vertical speed passes

@@ -1,0 +1,45 @@
+// テストの補助：例のシーンを組み立て、打ち込むコマンドでフレームを進める（PlayerPrefs はメモリだけ）
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+static class Play
+{
+    public static void Start(string scene, params (string key, int value)[] prefs)
+    {
+        PublicManager.RunningOK = true;
+        PublicManager.PlayerCotrolOK = true;
+        PublicManager.PlayerRunPosition = false;
+        Host.PrefsFile = null;
+        Scenes.Register();
+        Host.Start(scene, Scenes.Persistent);
+        foreach (var (key, value) in prefs)
+        {
+            PlayerPrefs.SetInt(key, value);
+        }
+    }
+
+    public static void Do(params string[] lines)
+    {
+        foreach (var line in lines)
+        {
+            Program.Execute(line);
+        }
+    }
+
+    // 条件が満たされるまでコマンドを繰り返す
+    public static void Until(Func<bool> done, string line = "wait 1", int max = 3000)
+    {
+        for (int i = 0; !done(); i++)
+        {
+            Assert.True(i < max, "timed out: " + line + "\n" + Screen);
+            Program.Execute(line);
+        }
+    }
+
+    public static string Screen => Host.Listing();
+    public static bool Shows(string text) => Screen.Contains(text);
+    public static string Scene => Host.SceneName;
+    public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+}
