@@ -1,23 +1,33 @@
 // テストの補助：例のシーンを組み立て、打ち込むコマンドでフレームを進める（PlayerPrefs はメモリだけ）
 using System;
-using System.Linq;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
 static class Play
 {
+    static StringWriter s_log;
+
     public static void Start(string scene, params (string key, int value)[] prefs)
     {
         PublicManager.RunningOK = true;
         PublicManager.PlayerCotrolOK = true;
         PublicManager.PlayerRunPosition = false;
-        Host.PrefsFile = null;
+        s_log = new StringWriter();
+        Console.SetOut(s_log);
         Scenes.Register();
         Host.Start(scene, Scenes.Persistent);
         foreach (var (key, value) in prefs)
         {
             PlayerPrefs.SetInt(key, value);
         }
+    }
+
+    // テスト用のシーンを組み立てる
+    public static void Lab(Action build)
+    {
+        Host.Register("Lab", build);
+        Start("Lab");
     }
 
     public static void Do(params string[] lines)
@@ -39,7 +49,8 @@ static class Play
     }
 
     public static string Screen => Host.Listing();
-    public static bool Shows(string text) => Screen.Contains(text);
+    public static string Log => s_log.ToString();
     public static string Scene => Host.SceneName;
+    public static bool Shows(string text) => Screen.Contains(text);
     public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 }

@@ -8,18 +8,29 @@ public class TutorialTest
     {
         Play.Start("MenuScene");
         Play.Until(() => Play.Shows("MainText: チュウニペンギン\\nやあ"));
-        Play.Until(() => Play.Scene == "SampleScene", "space");
+        Assert.Contains("[audio] play dounyu", Play.Log);
+        Assert.DoesNotContain("HaveNow", Play.Screen);
+
+        // 会話の後、操作説明つきのランへ
+        Play.Until(() => Play.Shows("ショウニペンギン\\nいってらっしゃい"), "space");
+        Play.Until(() => Play.Scene == "SampleScene");
         Play.Until(() => Play.Shows("NowPage: 1"));
+        Assert.False(PublicManager.RunningOK);
         Play.Until(() => !Play.Shows("NowPage"), "space");
+        Assert.True(PublicManager.RunningOK);
         Play.Until(() => Play.Scene == "MenuScene", "left");
+
+        // グレードアップの説明：ボタンを押させる
         Play.Until(() => Play.Shows("体力アップのボタンを押してみて"), "space");
-        System.Console.WriteLine("A " + Play.Screen);
-        Play.Do("click GradeUpButton");
-        Play.Do("wait 2");
-        System.Console.WriteLine("B " + Play.Screen);
-        for (int i = 0; i < 6; i++) { Play.Do("space"); System.Console.WriteLine("C " + Play.Screen); }
+        Assert.True(EventSceneController.Instance.GradeUpButtonClickOK());
+        Play.Do("click GradeUpButton", "wait 1");
+        Assert.Contains("Level: 体力 Lv.1", Play.Screen);
+        Assert.Contains("体力が上がったね", Play.Screen);
+
         Play.Until(() => PlayerPrefs.GetInt("ChutrialEnd") == 1, "space");
         Play.Until(() => Play.Shows("HaveNow"));
         Assert.False(EventSceneController.Instance.CheckEventScene());
+        Assert.DoesNotContain("MainText", Play.Screen);
+        Assert.Equal(1, PlayerPrefs.GetInt("GamePlayCount"));
     }
 }
