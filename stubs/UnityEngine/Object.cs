@@ -36,24 +36,13 @@ namespace UnityEngine
 
         public static void Destroy(Object o) => Host.Destroy(o);
 
-        public static void DontDestroyOnLoad(Object o)
-        {
-            var go = o as GameObject ?? (o as Component)?.gameObject;
-            go.Root.m_persistent = true;
-        }
+        public static void DontDestroyOnLoad(Object o) => ((GameObject)o).Root.m_persistent = true;
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            var go = original as GameObject ?? (original as Component).gameObject;
-            var copy = Host.Instantiate(go, go.transform.position);
-            return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
-        }
+        public static T Instantiate<T>(T original) where T : Object =>
+            Host.Instantiate(original as GameObject, (original as GameObject).transform.position) as T;
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var go = original as GameObject;
-            return Host.Instantiate(go, position) as T;
-        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            Host.Instantiate(original as GameObject, position) as T;
     }
 
     public sealed class GameObject : Object
@@ -106,7 +95,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => m_components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => m_components.FirstOrDefault(type.IsInstanceOfType);
 
         // 自身は常に、子はアクティブなものだけ探す
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();

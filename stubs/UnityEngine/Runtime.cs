@@ -189,7 +189,6 @@ namespace UnityEngine
 
         public void Play(string state) => stateName = state;
         public void SetBool(string name, bool value) => m_bools[name] = value;
-        public bool GetBool(string name) => m_bools.TryGetValue(name, out bool v) && v;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { length = stateLength };
     }
 

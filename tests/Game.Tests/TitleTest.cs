@@ -17,6 +17,7 @@ public class TitleTest
         finally
         {
             Host.PrefsFile = null;
+            File.Delete(file);
         }
 
         Assert.Equal(0, PlayerPrefs.GetInt("NowCristal"));
