@@ -69,6 +69,7 @@ public class EventSceneController : MonoBehaviour
         if (_no == 0)
         {
             PlayerPrefs.SetInt("ChutrialEnd", 1);
+            PlayerPrefs.Save();
         }
     }
 
