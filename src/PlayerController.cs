@@ -82,8 +82,8 @@ public class PlayerController : MonoBehaviour
         }
 
         keyCode = 0;
-        // 操作不可の間はキーを受け付けない
-        if (!PublicManager.PlayerCotrolOK)
+        // 操作不可・走行停止の間はキーを受け付けない
+        if (!PublicManager.PlayerCotrolOK || !PublicManager.RunningOK)
         {
             return;
         }
@@ -231,7 +231,7 @@ public class PlayerController : MonoBehaviour
     {
         if (isGround)
         {
-            if (Input.GetKeyDown(KeyCode.Space) && PublicManager.PlayerCotrolOK)
+            if (Input.GetKeyDown(KeyCode.Space) && PublicManager.PlayerCotrolOK && PublicManager.RunningOK)
             {
                 rb.AddForce(transform.up * jumpForce);
                 // Cleared at once so a second press cannot jump again before vertical speed passes

@@ -16,6 +16,13 @@ public class TutorialTest
         Play.Until(() => Play.Scene == "SampleScene");
         Play.Until(() => Play.Shows("NowPage: 1"));
         Assert.False(PublicManager.RunningOK);
+        // 操作説明の間、キーはページだけを送り、プレイヤーは動かない
+        var player = Play.Find<RunActionController>("Player");
+        Vector3 stood = player.transform.position;
+        Play.Do("right 20", "space");
+        Assert.Contains("NowPage: 2", Play.Screen);
+        Assert.Equal(stood, player.transform.position);
+        Assert.True(player.isGround);
         Play.Until(() => !Play.Shows("NowPage"), "space");
         Assert.True(PublicManager.RunningOK);
         Play.Until(() => Play.Scene == "MenuScene", "left");
