@@ -22,8 +22,11 @@ public class Enemy : MonoBehaviour {
 
     private void OnTriggerEnter2D(Collider2D other) //当たり判定
     {
-        // Any trigger collider entering hurts the player, not only the player's own.
-        player.Damage(); //プレイヤーにダメージを与える
+        // プレイヤーが触れたときだけ
+        if (other.gameObject.tag == "Player")
+        {
+            player.Damage(); //プレイヤーにダメージを与える
+        }
     }
 
 }

@@ -12,7 +12,8 @@ public class EventGoalScene : BaseEventScene
         ENTER,
         APPEAR_GOAL,
         TO_ENDING,
-        EXIT
+        EXIT,
+        WAIT    // 遅延呼び出しの完了待ち
     }
     private SCENE_STEP m_step;
 
@@ -126,6 +127,7 @@ public class EventGoalScene : BaseEventScene
 
                     m_step = SCENE_STEP.TO_ENDING;
                 }, true);
+                m_step = SCENE_STEP.WAIT;
                 break;
 
             // エンディングへの会話
@@ -138,6 +140,7 @@ public class EventGoalScene : BaseEventScene
 
                     m_step = SCENE_STEP.EXIT;
                 }, true);
+                m_step = SCENE_STEP.WAIT;
                 break;
 
             // エンディングへの退場

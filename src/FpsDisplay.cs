@@ -14,7 +14,7 @@ public class FpsDisplay : MonoBehaviour
     void Start()
     {
         frameCount = 0;
-        prevTime = 0.0f;
+        prevTime = Time.realtimeSinceStartup;
     }
 
     // Update is called once per frame

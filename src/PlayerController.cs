@@ -170,15 +170,12 @@ public class PlayerController : MonoBehaviour
                     animator.SetBool("Idle", false);
                     stateEffect = 0.5f;
                     break;
-                // Entering RUN also sets facing: right gives x scale -1, left gives 1.
                 case MyState.RUN:
                     animator.SetBool("Run", true);
                     animator.SetBool("JumpDown", false);
                     animator.SetBool("JumpUp", false);
                     animator.SetBool("Idle", false);
                     stateEffect = 1f;
-                    //移動方向に回転（反転）
-                    transform.localScale = new Vector3(keyCode * -1, 1, 1);
                     break;
                 case MyState.IDLE:
                     animator.SetBool("Idle", true);
@@ -192,6 +189,12 @@ public class PlayerController : MonoBehaviour
             }
 
             prevState = state;
+        }
+
+        // 走っている間は移動方向に回転（反転）：右は x スケール -1、左は 1
+        if (state == MyState.RUN)
+        {
+            transform.localScale = new Vector3(keyCode * -1, 1, 1);
         }
 
         //ステートとは別のアクションを行う

@@ -96,7 +96,8 @@ public class EffectTest
         Play.Lab(() => new GameObject("Fps").AddComponent<FpsDisplay>());
         Play.Do("wait 29");
         Assert.DoesNotContain("60", Play.Log);
-        Play.Do("wait 2");
+        // 最初の読みは Start のフレームも数えるので、次の半秒の読みを見る
+        Play.Do("wait 33");
         Assert.Matches(@"(?m)^(59\.9|60)", Play.Log);
     }
 

@@ -15,6 +15,13 @@ public class RunTest
     {
         var player = StartRun();
         var arrow = Play.Find<Rigidbody2D>("Arrow");
+        // 敵に重なった別のトリガーでは、プレイヤーは傷つかない
+        var rock = new GameObject("Rock");
+        rock.transform.position = GameObject.Find("Enemy").transform.position;
+        rock.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+        rock.AddComponent<BoxCollider2D>().isTrigger = true;
+        Play.Do("wait 2");
+        Assert.Equal(player.m_MaxHp, player.m_HP);
 
         Play.Until(() => PlayerPrefs.GetInt("NowCristal") == 1);
         Assert.Null(GameObject.Find("Cristal(Clone)"));
@@ -25,6 +32,10 @@ public class RunTest
         float x = player.transform.position.x;
         Play.Do("right 30");
         Assert.True(player.transform.position.x > x + 1);
+        // 右へ走りながら左も押すと左を向く
+        Host.Frame(KeyCode.RightArrow);
+        Host.Frame(KeyCode.RightArrow, KeyCode.LeftArrow);
+        Assert.Equal(1f, player.transform.localScale.x);
         Play.Do("space");
         Assert.False(player.isGround);
         Assert.True(player.transform.position.y > 0.6f);
